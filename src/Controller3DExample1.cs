@@ -31,12 +31,18 @@ public class Controller3DExample1 : MonoBehaviour
 		} 
 	}
 
+	private Vector3 startPosition;
+	private bool atTarget;
+
 	public void togglePosition ()
 	{
+		Agent.SetDestination (atTarget ? startPosition : Target.position);
+		atTarget = !atTarget;
 	}
 
 	void Start ()
 	{
+		startPosition = transform.position;
 	}
 	void Update ()
 	{	

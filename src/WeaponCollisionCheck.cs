@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class WeaponCollisionCheck : MonoBehaviour
+{
+	public bool isPlayer;
+
+	public void SetIsPlayer (bool isPlayer)
+	{
+		this.isPlayer = isPlayer;
+	}
+}
