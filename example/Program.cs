@@ -21,9 +21,9 @@ public static class Program
 				break;
 			case "tap":
 				if (words.Length > 2) {
-					script.gameObject.SendMessage (words [1], Number (words [2]));
+					script.SendMessage (words [1], Number (words [2]));
 				} else {
-					script.gameObject.SendMessage (words [1]);
+					script.SendMessage (words [1]);
 				}
 				break;
 			case "wait":

@@ -104,6 +104,7 @@ public static class Scenes
 		player.gameObject.AddComponent<AttackAnimationEventReciever> ();
 		player.gameObject.AddComponent<NavMeshAgent> ();
 		player.gravity = new Vector3 (0, -9.81f, 0);
+		player.runThreshold = 0.5f;
 		player.weapons = Many ("Weapon", 3, player.gameObject).Select (weapon => weapon.AddComponent<WeaponCollisionCheck> ()).ToArray ();
 		foreach (var weapon in player.weapons) {
 			weapon.gameObject.SetActive (false);

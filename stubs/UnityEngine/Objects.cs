@@ -134,6 +134,11 @@ namespace UnityEngine
 		{
 			gameObject.SendMessage(methodName);
 		}
+
+		public void SendMessage(string methodName, object value)
+		{
+			gameObject.SendMessage(methodName, value);
+		}
 	}
 
 	public class Behaviour : Component
