@@ -28,7 +28,6 @@ public static class Scenes
 		root.SetActive (false);
 	}
 
-	// Fills each empty field that holds an object or a component with a placeholder of its own.
 	static void Fill (Component script)
 	{
 		foreach (var field in script.GetType ().GetFields ().Where (f => !f.IsStatic && f.GetValue (script) == null)) {

@@ -5,7 +5,6 @@ using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
-// Each test starts with no scene, no saved preferences and the game's statics as a new start leaves them.
 public abstract class GameTest
 {
 	readonly StringWriter output = new StringWriter ();
