@@ -91,8 +91,9 @@ namespace UnityEngine
 				return;
 			var way = destination.Value - transform.position;
 			float step = speed * Time.deltaTime;
-			transform.position = way.magnitude <= step ? destination.Value : transform.position + way.normalized * step;
-			if (way.magnitude <= step)
+			bool arrives = way.magnitude <= step;
+			transform.position = arrives ? destination.Value : transform.position + way.normalized * step;
+			if (arrives)
 				destination = null;
 		}
 	}

@@ -152,7 +152,7 @@ namespace UnityEngine
 			set { isEnabled = value; Refresh(); }
 		}
 
-		internal bool IsLive { get { return live && Engine.Objects.Contains(gameObject); } }
+		internal bool IsLive { get { return live; } }
 
 		internal void Refresh()
 		{
