@@ -76,6 +76,11 @@ public class AdManager {
 			return;
 		}
 		
+		if(interstitial != null)
+		{
+			interstitial.Destroy();
+		}
+		
 		interstitial = new InterstitialAd(AdMob_AllInterstitial);
 		
 		AdRequest request = new AdRequest.Builder().Build();
@@ -94,7 +99,7 @@ public class AdManager {
 		
 		// The close handler requests the next interstitial. It is attached on each show, but every
 		// request creates a new InterstitialAd, so handlers do not pile up on one instance.
-		if(interstitial.IsLoaded())
+		if(interstitial != null && interstitial.IsLoaded())
 		{
 			interstitial.AdClosed += delegate(object sender, EventArgs e) {
 				RequestAdMobInterstitial();
@@ -256,8 +261,12 @@ public class AdManager {
 	
 	public static void LoadMopub () {
 		Debug.Log("AD_LOG: ADManager.LoadMopub");
-		// The count goes up before it is checked, so the first load in a session sees 1 and
-		// requests video.
+		// The count goes up only for a new load, so the unit that ShowMopubContent picks is the one
+		// that was loaded. The first load in a session sees 1 and requests video.
+		if(MoPubManager.INTERSTITIAL_AD_STATE == MoPubManager.INTERSTITIAL_STATES.LOADED || MoPubManager.INTERSTITIAL_AD_STATE == MoPubManager.INTERSTITIAL_STATES.LOADING)
+		{
+			return;
+		}
 		AD_COUNT ++;
 		if(AD_COUNT > 0)
 		{

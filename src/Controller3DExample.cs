@@ -202,6 +202,7 @@ public class Controller3DExample : MonoBehaviour
 		var center = _characterController.center;
 		center = playerAnim.transform.InverseTransformPoint(characterControllerCenterSource.transform.position);
 		center.y = 1.0f;
+		_characterController.center = center;
 
 		
 		// Keeps the player from sinking below world y = 0.

@@ -8,6 +8,7 @@ public class AdTests : GameTest
 	public AdTests ()
 	{
 		AdManager.AD_COUNT = 0;
+		AdManager.interstitial = null;
 		MoPubManager.INTERSTITIAL_AD_STATE = MoPubManager.INTERSTITIAL_STATES.CLOSED;
 		PreferenceManager.AdsRemoved = false;
 	}
@@ -36,19 +37,23 @@ public class AdTests : GameTest
 		AdManager.LoadMopub ();
 		Assert.Equal (2, Count ("MoPub: request " + AdManager.MP_VIDEO));
 		Assert.Equal (1, Count ("MoPub: request " + AdManager.MP_AllInterstitial));
+		Run (0.1f);
+		AdManager.ShowMopub ();
+		Assert.Equal (2, Count ("MoPub: show " + AdManager.MP_VIDEO));
 	}
 
 	[Fact]
 	public void AdMobShowsALoadedAdAndRequestsTheNext ()
 	{
+		AdManager.ShowAdmobInterstitial ();
 		AdManager.RequestAdMobInterstitial ();
 		AdManager.ShowAdmobInterstitial ();
-		Assert.Equal (2, Count ("AdMob: request"));
+		Assert.Equal (3, Count ("AdMob: request"));
 		Assert.DoesNotContain ("AdMob: show", Log);
 		Run (0.1f);
 		AdManager.ShowAdmobInterstitial ();
 		Assert.Equal (1, Count ("AdMob: show " + AdManager.AdMob_AllInterstitial));
-		Assert.Equal (3, Count ("AdMob: request"));
+		Assert.Equal (4, Count ("AdMob: request"));
 	}
 
 	[Fact]

@@ -177,7 +177,7 @@ public class MenuTests : GameTest
 			Assert.False (Application.hasQuit);
 			menu.SendMessage (answer);
 			Run (1);
-			Assert.Equal (answer == "RateUsYES", Shown (menu.RateUs));
+			Assert.False (Shown (menu.RateUs));
 			Assert.Equal (answer != "RateUsLATER", PreferenceManager.HasRatedUs);
 			PreferenceManager.HasRatedUs = false;
 		}

@@ -44,6 +44,11 @@ namespace GoogleMobileAds.Api
 			return loaded;
 		}
 
+		public void Destroy()
+		{
+			loaded = false;
+		}
+
 		public void Show()
 		{
 			Debug.Log("AdMob: show " + adUnitId);
