@@ -42,11 +42,11 @@ public class MainMenu : MonoBehaviour {
 	}
 
 	private void hideTapdaqAd () {
-		FindObjectOfType<TapdaqManager> ().GetComponent<TapdaqManager> ().HideMainMenuAd ();
+		FindObjectOfType<TapdaqManager> ().HideMainMenuAd ();
 	}
 
 	private void showTapdaqAd () {
-		FindObjectOfType<TapdaqManager> ().GetComponent<TapdaqManager> ().showMainMenu ();
+		FindObjectOfType<TapdaqManager> ().showMainMenu ();
 	}
 
 	void Start () 
@@ -82,7 +82,7 @@ public class MainMenu : MonoBehaviour {
 		
 		// The bar's X scale is the fraction of the current level already earned, e.g. toNextLevel
 		// 30 of playerLevel 120 gives 0.25; the Y and Z scales stay at 1.
-		levelBar.localScale = new Vector3((float)toNextLevel/(float)playerLevel, 1,1);
+		levelBar.localScale = new Vector3((float)toNextLevel/playerLevel, 1,1);
 		
 		InAppHandler.initialize();
 		
@@ -312,13 +312,13 @@ public class MainMenu : MonoBehaviour {
 		
 		// This rounds up to whole 600-second blocks, e.g. 1250 remaining seconds gives 1250/600 =
 		// 2, plus 1 = 3, and an exact multiple such as 1200 shows 3 rather than 2.
-		var timeCounter = ((int)(EnergyManager.RemainingSeconds / 600)) + 1;
+		var timeCounter = (EnergyManager.RemainingSeconds / EnergyManager.SECONDS_PER_ENERGY) + 1;
 		
 		energyTime.text = timeCounter.ToString ();
 		// The refill button only shows below 10 energy; at exactly 10 the label and the timer text
 		// are replaced by the full-energy message.
-		energyFillButton.SetActive (EnergyManager.EnergyValue < 10);
-		if(EnergyManager.EnergyValue == 10){
+		energyFillButton.SetActive (EnergyManager.EnergyValue < EnergyManager.MAX_ENERGY);
+		if(EnergyManager.EnergyValue == EnergyManager.MAX_ENERGY){
 			energyFillText.text = "YOUR ENERGY IS CURRENTLY FULL";
 			energyTime.text = " ";
 		}
