@@ -75,12 +75,10 @@ public class Controller3DExample : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Unlike Awake, var is already a 0-based index. Other weapons are not deactivated here.
+	/// Unlike Awake, equippedWeapon is already a 0-based index. Other weapons are not deactivated here.
 	/// </summary>
-	public void UpdateWeapon(int var)
+	public void UpdateWeapon(int equippedWeapon)
 	{
-		int equippedWeapon=var;
-		
 		gameObject.GetComponent<AttackAnimationEventReciever>().weapon=weapons[equippedWeapon];
 		
 		gameObject.GetComponent<AttackAnimationEventReciever>().weapon.SetIsPlayer(true);
@@ -185,11 +183,8 @@ public class Controller3DExample : MonoBehaviour
 		
 		if(interval%10==0)
 		{
-			float maxVal=Mathf.Abs(movement.z)>Mathf.Abs(movement.x)?Mathf.Abs(movement.z):Mathf.Abs(movement.x);
-			
-			// This overwrites the larger-axis value with the full stick magnitude. Magnitudes
-			// under 0.4 snap to 0, so 0.5 gives Translate 3 and 1.0 gives 6.
-			maxVal = Mathf.Sqrt((movement.z*movement.z)+(movement.x*movement.x));
+			// Magnitudes under 0.4 snap to 0, so 0.5 gives Translate 3 and 1.0 gives 6.
+			float maxVal = Mathf.Sqrt((movement.z*movement.z)+(movement.x*movement.x));
 			
 			if(maxVal>0 && maxVal<0.4f)
 			{
@@ -199,8 +194,7 @@ public class Controller3DExample : MonoBehaviour
 			playerAnim.SetFloat("Translate",maxVal*6);
 		}	
 		
-		var center = _characterController.center;
-		center = playerAnim.transform.InverseTransformPoint(characterControllerCenterSource.transform.position);
+		var center = playerAnim.transform.InverseTransformPoint(characterControllerCenterSource.transform.position);
 		center.y = 1.0f;
 		_characterController.center = center;
 
@@ -428,7 +422,7 @@ public class Controller3DExample : MonoBehaviour
 	public void OnDoorUnlocked ()
 	{
 		if (DoorToUnlock != null) {
-			StartCoroutine (DoorUnlocked (DoorToUnlock.gameObject));
+			StartCoroutine (DoorUnlocked (DoorToUnlock));
 			playerAnim.SetTrigger ("File");
 		}
 	}
@@ -438,10 +432,10 @@ public class Controller3DExample : MonoBehaviour
 	/// The door object is captured when the call is made, so a later change to DoorToUnlock doesn't
 	/// affect this unlock. Its rigidbody is unfrozen 3 s later.
 	/// </summary>
-	private IEnumerator DoorUnlocked (GameObject DoorToUnlocK)
+	private IEnumerator DoorUnlocked (GameObject door)
 	{
 		yield return new WaitForSeconds(3.0f);
-		DoorToUnlocK.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
+		door.GetComponent<Rigidbody> ().constraints = RigidbodyConstraints.None;
 		unloack_door_sound.Play ();
 		Constants.firsttimedoorunlocked= true;
 	}
@@ -550,11 +544,11 @@ public class Controller3DExample : MonoBehaviour
 		// This runs 101 steps of 0.1 s, about 10 s, taking the bar from 1 down to about 0 before
 		// the button collider is re-enabled.
 		int i=0;
-		float miniVal=1;
+		float barValue=1;
 		
 		while(i<=100){
-			SuperMoveBar.Value=miniVal;
-			miniVal=miniVal-0.01f;
+			SuperMoveBar.Value=barValue;
+			barValue=barValue-0.01f;
 			i++;
 			yield return new WaitForSeconds(.1f);
 		}
